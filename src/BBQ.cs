@@ -918,7 +918,7 @@ public class BBQ : UIBase
 	/// </summary>
 	private void OnDisable()
 	{
-		TemDic.instance.ingredients = null;
+		TemDic.instance.ingredients = new List<Ingredients>();
 		TemDic.instance.customers = null;
 		TemDic.instance.foodIndex = 0;
 		NotificationCenter.instance.notDic.Remove("CreateFood");

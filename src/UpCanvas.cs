@@ -6,7 +6,6 @@ using ChartboostSDK;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using LitJson;
 
 /// <summary>
