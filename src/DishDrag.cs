@@ -77,7 +77,7 @@ public class DishDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                         // "cat_3" loads "guke/cat_0".
                         TemDic.instance.customers[i].gb.GetComponent<Image>().sprite = Resources.Load<Sprite>("guke/" + TemDic.instance.customers[i].Name.Split('_')[0] + "_0");
                     }
-                    else if (TemDic.instance.customers[i].Life > 1 && TemDic.instance.customers[i].Life < 3)
+                    else if (TemDic.instance.customers[i].Life > 1 && TemDic.instance.customers[i].Life <= 3)
                     {
                         TemDic.instance.customers[i].gb.GetComponent<Image>().sprite = Resources.Load<Sprite>("guke/" + TemDic.instance.customers[i].Name.Split('_')[0] + "_1");
 

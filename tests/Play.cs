@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Data.Sqlite;
 using UnityEngine;
 using Xunit;
@@ -40,7 +41,7 @@ static class Play
         Engine.Reset();
         foreach (Type shared in new[] { typeof(TemDic), typeof(NotificationCenter), typeof(SQLiteMgr) })
             typeof(SimpleSingleton<>).MakeGenericType(shared).GetField("m_Instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        save ??= firstLaunch ? Path.Combine(Path.GetTempPath(), "grill-tests", Guid.NewGuid().ToString("N")) : NewSave();
+        save ??= NewSave();
         Application.persistentDataPath = save;
         if (!firstLaunch && PlayerPrefs.GetString("初始化") == "") PlayerPrefs.SetString("初始化", "3");
         Program.Start(save, online);
@@ -54,6 +55,17 @@ static class Play
         for (float t = 0; t < seconds; t += 1 / 30f) Engine.Step(1 / 30f);
     }
 
+    /// <summary>Runs frames until the condition holds, failing after the given seconds; real time runs them at the clock's pace.</summary>
+    public static void Until(Func<bool> condition, float seconds = 10, bool real = false)
+    {
+        for (float t = 0; !condition(); t += 0.1f)
+        {
+            Assert.True(t < seconds, "timed out");
+            if (real) Engine.Wait(0.1);
+            else Frames(0.1f);
+        }
+    }
+
     public static GameObject Find(string path) => GameObject.Find(path) ?? throw new Exception("no active " + path);
 
     public static T Get<T>(string path) => Find(path).GetComponent<T>();
@@ -65,6 +77,36 @@ static class Play
     {
         Click("Canvas/Cover/start");
         Frames(0.5f);
+    }
+
+    public const string Plates = "Canvas/BBQ/game/grill/plates/";
+
+    /// <summary>Drags a menu food onto a plate and gives the food placed there.</summary>
+    public static Ingredients Place(string food, int plate)
+    {
+        Engine.Drag("Canvas/BBQ/game/" + (GameObject.Find("Canvas/BBQ/game/RightFood/" + food + "_0") != null ? "RightFood/" : "LeftFood/") + food + "_0", Plates + plate);
+        return TemDic.instance.ingredients[TemDic.instance.ingredients.Count - 1];
+    }
+
+    /// <summary>Cooks a placed food on both sides until it is ready.</summary>
+    public static void Cook(Ingredients food, int plate)
+    {
+        Until(() => food.Status_0 == 2);
+        Click(Plates + plate + "/" + food.Gb.name);
+        Until(() => food.OK);
+    }
+
+    /// <summary>Waits for the first customer, cooks and serves what they ordered, and taps the coin.</summary>
+    public static Customer Serve()
+    {
+        Until(() => TemDic.instance.customers.Count > 0 && TemDic.instance.customers[0].isCome);
+        Customer customer = TemDic.instance.customers[0];
+        string[] order = customer.food.Split('_');
+        Ingredients[] foods = order.Select((food, i) => Place(food, i + 1)).ToArray();
+        for (int i = 0; i < order.Length; i++) Cook(foods[i], i + 1);
+        for (int i = 0; i < order.Length; i++) Engine.Drag(Plates + (i + 1) + "/" + foods[i].Gb.name, "Canvas/BBQ/game/customers/" + customer.Name);
+        Click("Canvas/BBQ/game/customers/" + customer.Name + "/gold(Clone)");
+        return customer;
     }
 
     /// <summary>From the title into a round of the level, its clock started.</summary>

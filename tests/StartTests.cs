@@ -44,7 +44,8 @@ public class StartTests
     [Fact]
     public void FirstLaunchCopiesTheDatabaseAndOpensLevelOneWithNoGold()
     {
-        string save = Play.Start(firstLaunch: true);
+        string save = Path.Combine(Path.GetTempPath(), "grill-tests", System.Guid.NewGuid().ToString("N"));
+        Play.Start(save, firstLaunch: true);
         Assert.True(File.Exists(Path.Combine(save, "guan.sqlite")));
         Assert.Equal("1", PlayerPrefs.GetString("初始化"));
         Play.ToLevelSelect();
