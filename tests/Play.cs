@@ -114,7 +114,6 @@ static class Play
     {
         ToLevelSelect();
         Click("Canvas/Main/levels/" + level);
-        Frames(2);
-        Click("Canvas/BBQ/task");
+        Until(() => Engine.Click("Canvas/BBQ/task"));
     }
 }

@@ -246,7 +246,7 @@ public class RoundTests
     [Fact]
     public void LostRoundRetriesOrGoesBack()
     {
-        Play.Start(Save(time: 2));
+        Play.Start(Save(time: 2), online: true);
         Play.StartRound(1);
         Play.Frames(5.5f);
         Assert.Null(GameObject.Find("Canvas/BBQ/result/win"));
