@@ -24,6 +24,7 @@ namespace ChartboostSDK
         {
             foreach (Func<CBLocation, bool> ask in shouldDisplayInterstitial?.GetInvocationList() ?? new Delegate[0])
                 if (!ask(location)) return;
+            Debug.Log("Chartboost: interstitial at " + location);
             Engine.After(2f, () => didDismissInterstitial?.Invoke(location));
         }
 
@@ -40,6 +41,7 @@ public static class Vungle
 
     public static void playAd(string placementID)
     {
+        Debug.Log("Vungle: rewarded video " + placementID);
         onAdStartedEvent?.Invoke(placementID);
         Engine.After(3f, () => onAdFinishedEvent?.Invoke(placementID, new AdFinishedEventArgs()));
     }
