@@ -76,16 +76,23 @@ public class TopBarTests
         Assert.Equal(1f, Time.timeScale);
     }
 
-    [Fact]
-    public void TakingTheOfferOnlinePlaysTheAwardAdForFifteenSeconds()
+    /// <summary>Plays a round until the award offer has grown in, takes it, and gives the time left before.</summary>
+    static int TakeTheOffer(bool online)
     {
-        Play.Start(Save(27), online: true);
+        Play.Start(Save(27), online);
         CountAds();
         started = 0;
         Play.StartRound(1);
         Play.Until(() => GameObject.Find("UpCanvas/bar/award/shine") != null, 10);
         int left = TemDic.instance.Time;
         Play.Click("UpCanvas/bar/award/offer");
+        return left;
+    }
+
+    [Fact]
+    public void TakingTheOfferOnlinePlaysTheAwardAdForFifteenSeconds()
+    {
+        int left = TakeTheOffer(online: true);
         Assert.Equal(1, started);
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(left, TemDic.instance.Time);
@@ -98,13 +105,7 @@ public class TopBarTests
     [Fact]
     public void TakingTheOfferOfflineJustResumes()
     {
-        Play.Start(Save(27));
-        CountAds();
-        started = 0;
-        Play.StartRound(1);
-        Play.Until(() => GameObject.Find("UpCanvas/bar/award/shine") != null, 10);
-        int left = TemDic.instance.Time;
-        Play.Click("UpCanvas/bar/award/offer");
+        int left = TakeTheOffer(online: false);
         Assert.Equal(0, started);
         Assert.Equal(1f, Time.timeScale);
         Play.Frames(0.5f);
