@@ -37,6 +37,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (Transform root in roots.ToList()) DestroyNow(root.gameObject);
+            destroyQueue.Clear();
             tweens.Clear();
             timers.Clear();
             loading = default;
