@@ -92,14 +92,20 @@ public class LevelSelectTests
         Assert.Equal("Pictures/音乐", Play.Get<Image>("Canvas/Main/music").sprite.name);
     }
 
+    /// <summary>Starts the game on the save and opens the shop from the level select.</summary>
+    static void OpenShop(string save)
+    {
+        Play.Start(save);
+        Play.ToLevelSelect();
+        Play.Click("Canvas/Main/shop");
+    }
+
     [Fact]
     public void BuyingTakesThePriceAndStaysBoughtAfterARestart()
     {
         string save = Play.NewSave();
         Play.Sql(save, "update Game set MaxLevel = $0, Gold = $1", 4, 150);
-        Play.Start(save);
-        Play.ToLevelSelect();
-        Play.Click("Canvas/Main/shop");
+        OpenShop(save);
         Play.Click("Canvas/Main/shoppanel/slots/suanmeitang");
         Assert.Equal("50", Play.Get<Text>("Canvas/Main/shoppanel/gold").text);
         Assert.NotNull(GameObject.Find("Canvas/Main/shoppanel/slots/suanmeitang/bought"));
@@ -107,9 +113,7 @@ public class LevelSelectTests
         Play.Click("Canvas/Main/shoppanel/close");
         Assert.Null(GameObject.Find("Canvas/Main/shoppanel"));
 
-        Play.Start(save);
-        Play.ToLevelSelect();
-        Play.Click("Canvas/Main/shop");
+        OpenShop(save);
         Assert.Equal("50", Play.Get<Text>("Canvas/Main/shoppanel/gold").text);
         Assert.NotNull(GameObject.Find("Canvas/Main/shoppanel/slots/suanmeitang/bought"));
         Assert.Equal("Pictures/yigoumai", Play.Get<Image>("Canvas/Main/shoppanel/slots/suanmeitang").sprite.name);
@@ -121,9 +125,7 @@ public class LevelSelectTests
     {
         string save = Play.NewSave();
         Play.Sql(save, "update Game set MaxLevel = $0, Gold = $1", 7, 200);
-        Play.Start(save);
-        Play.ToLevelSelect();
-        Play.Click("Canvas/Main/shop");
+        OpenShop(save);
         string[] open = { "shanzi", "suanmeitang", "lvdoutang" }, locked = { "tanhuo", "pijiu" };
         Assert.All(open, s => Assert.Null(GameObject.Find("Canvas/Main/shoppanel/slots/" + s + "/lock")));
         Assert.All(locked, s => Assert.NotNull(GameObject.Find("Canvas/Main/shoppanel/slots/" + s + "/lock")));
