@@ -36,7 +36,7 @@ namespace UnityEngine
         /// <summary>Starts anew, as a new run of the game would: no objects, timers or ad listeners.</summary>
         public static void Reset()
         {
-            foreach (Transform root in roots.ToList()) DestroyNow(root.gameObject);
+            DestroyScene();
             destroyQueue.Clear();
             tweens.Clear();
             timers.Clear();
@@ -50,8 +50,13 @@ namespace UnityEngine
         /// <summary>Destroys the current scene and builds the named one.</summary>
         public static void LoadScene(string scene)
         {
-            foreach (Transform root in roots.ToList()) DestroyNow(root.gameObject);
+            DestroyScene();
             Scenes[scene]();
+        }
+
+        static void DestroyScene()
+        {
+            foreach (Transform root in roots.ToList()) DestroyNow(root.gameObject);
         }
 
         /// <summary>Runs frames in real time for the given seconds.</summary>
