@@ -277,7 +277,7 @@ public class BBQ : UIBase
 			{
 				cus.gb.transform.GetChild(0).gameObject.SetActive(true);
 				Tweener t2 = cus.gb.transform.GetChild(0).DOScale(1f, 0.8f);
-				t.OnComplete(delegate()
+				t2.OnComplete(delegate()
 				{
 					t2.Kill(false);
 				});
@@ -409,6 +409,7 @@ public class BBQ : UIBase
 			{
 				food.Gb.transform.GetChild(1).gameObject.SetActive(false);
 				food.Gb.transform.GetChild(4).gameObject.SetActive(true);
+				food.Gb.transform.GetChild(4).DOKill();
 				food.Gb.transform.GetChild(4).transform.DOLocalMoveY(43.5f, 0f, false);
 				food.Gb.transform.GetChild(4).DOLocalMoveY(60f, 0.5f, false).SetLoops(-1, LoopType.Yoyo);
 			}
@@ -455,6 +456,7 @@ public class BBQ : UIBase
 				{
 					ingredients.Gb.transform.GetChild(1).gameObject.SetActive(false);
 					ingredients.Gb.transform.GetChild(4).gameObject.SetActive(true);
+					ingredients.Gb.transform.GetChild(4).DOKill();
 					ingredients.Gb.transform.GetChild(4).transform.DOLocalMoveY(43.5f, 0f, false);
 					ingredients.Gb.transform.GetChild(4).DOLocalMoveY(60f, 0.5f, false).SetLoops(-1, LoopType.Yoyo);
 				}
@@ -702,7 +704,7 @@ public class BBQ : UIBase
 				}
 				// When the guide runs, the bobbing is started in its completion callback instead,
 				// after the food returns to its parent.
-				if (PlayerPrefs.GetString("初始化") != "2")
+				if (PlayerPrefs.GetString("初始化") != "2" || TemDic.instance.customers.Count == 0)
 				{
 					TemDic.instance.ingredients[i].Gb.transform.GetChild(4).DOLocalMoveY(60f, 0.5f, false).SetLoops(-1, LoopType.Yoyo);
 				}

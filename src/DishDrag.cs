@@ -46,10 +46,11 @@ public class DishDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             targetObject.transform.SetParent(UpCanvas);
 
         Vector2 Local_Drag_Position;
-        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(parentRectTransform, eventData.position, eventData.pressEventCamera, out Local_Drag_Position))
+        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(UpCanvas, eventData.position, eventData.pressEventCamera, out Local_Drag_Position))
         {
-            // Pointer movement since the drag began, added to the start position so the dish keeps
-            // its grab offset.
+            // The pointer is read in UpCanvas, where the dish now is, against its start in the
+            // original parent, so the offset also carries the start position into UpCanvas and the
+            // dish keeps its grab offset.
             Vector3 offset = (Vector3)(Local_Drag_Position - Local_Pointer_Position);
             targetObject.localPosition = Panel_Local_Position + offset;
         }
@@ -57,7 +58,7 @@ public class DishDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        if (eventData.pointerEnter != null)
+        if (eventData.pointerEnter != null && TemDic.instance.customers.Count > 0)
         {
             for (int i = 0; i < TemDic.instance.customers.Count; i++)
             {
@@ -97,16 +98,16 @@ public class DishDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     StartCoroutine(ShowSmile(TemDic.instance.customers[i].gb));
 
 
+                    targetObject.transform.SetParent(parentRectTransform);
                     targetObject.localPosition = Panel_Local_Position;
                     targetObject.GetComponent<Image>().raycastTarget = true;
-                    targetObject.transform.SetParent(parentRectTransform);
                     CD = true;
                 }
                 else
                 {
+                    targetObject.transform.SetParent(parentRectTransform);
                     targetObject.localPosition = Panel_Local_Position;
                     targetObject.GetComponent<Image>().raycastTarget = true;
-                    targetObject.transform.SetParent(parentRectTransform);
 
                 }
             }
@@ -114,9 +115,9 @@ public class DishDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         }
         else
         {
+            targetObject.transform.SetParent(parentRectTransform);
             targetObject.localPosition = Panel_Local_Position;
             targetObject.GetComponent<Image>().raycastTarget = true;
-            targetObject.transform.SetParent(parentRectTransform);
 
         }
     }

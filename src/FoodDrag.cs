@@ -134,6 +134,8 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 Destroy(targetObject.gameObject);
                 SimpleSingleton<NotificationCenter>.instance.PostNotification("DropFood", new NotData(t.DroPrice));
 
+                // A label still rising from an earlier throw is finished first, so it is back home.
+                trash.GetChild(0).DOKill(true);
                 Vector3 Opos = trash.GetChild(0).localPosition;
                 trash.GetChild(0).GetComponent<Text>().text = "-" + t.DroPrice;
                 trash.GetChild(0).gameObject.SetActive(true);
@@ -143,7 +145,7 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                 trash.GetChild(0).DOLocalMoveY(170, 1).OnComplete(() =>
                 {
                     trash.GetChild(0).gameObject.SetActive(false);
-                    trash.GetChild(0).DOLocalMove(Opos, 0);
+                    trash.GetChild(0).localPosition = Opos;
                 });
 
                 trash.GetComponent<Image>().sprite = Resources.Load<Sprite>("Pictures/trashclose");

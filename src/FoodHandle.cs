@@ -82,7 +82,7 @@ public class FoodHandle : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDr
         }
         catch (Exception)
         {
-
+            SimpleSingleton<NotificationCenter>.instance.PostNotification("CloseGround", null);
         }
 
     }

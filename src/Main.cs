@@ -87,8 +87,8 @@ public class Main : UIBase
 
 
 
-        // OnOpen runs on every open, so each reopen adds one more listener to this and the other
-        // buttons wired here.
+        // UIManager makes the screen afresh at each open, so this and the other buttons wired here
+        // get their listeners once.
         m_Music.onClick.AddListener(() =>
         {
             MusicControl();

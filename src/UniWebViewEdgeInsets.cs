@@ -47,15 +47,15 @@ public class UniWebViewEdgeInsets {
     }
 
     /// <summary>
-    /// Both operators call Equals on the left operand, so the left side must not be null. A null
-    /// right side compares unequal.
+    /// Both operators compare through object.Equals, so two nulls are equal and a null never equals
+    /// set insets.
     /// </summary>
     public static bool operator ==(UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2) {
-        return inset1.Equals(inset2);
+        return Equals(inset1, inset2);
     }
 
     public static bool operator !=(UniWebViewEdgeInsets inset1, UniWebViewEdgeInsets inset2) {
-        return !inset1.Equals(inset2);
+        return !Equals(inset1, inset2);
     }
 
     public override int GetHashCode() {

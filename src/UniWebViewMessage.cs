@@ -17,7 +17,7 @@ public struct UniWebViewMessage {
         this = new UniWebViewMessage();
         this.rawMessage = rawMessage;
 
-        string[] comp = rawMessage.Split(new string[]{"://"}, StringSplitOptions.None);
+        string[] comp = rawMessage.Split(new string[]{"://"}, 2, StringSplitOptions.None);
 
         // Without "://", scheme, path and args all stay null and only an error is logged.
         if (comp.Length >= 2) {

@@ -12,7 +12,7 @@ namespace DG.Tweening
     {
         internal enum Property { Position, Scale, Rotation }
 
-        readonly Transform target;
+        internal readonly Transform target;
         readonly Property property;
         readonly Vector3 end;
         readonly bool[] axes;
@@ -112,6 +112,12 @@ namespace DG.Tweening
         {
             t.onComplete = action;
             return t;
+        }
+
+        /// <summary>Stops every tween on the transform, first jumping each to its end when complete is true.</summary>
+        public static void DOKill(this Transform t, bool complete = false)
+        {
+            foreach (Tweener tween in Engine.tweens.FindAll(w => w.target == t)) tween.Kill(complete);
         }
 
         /// <summary>Stops the tween, first jumping to its end when complete is true; a null tween is left alone.</summary>

@@ -27,6 +27,9 @@ public class LibraryTests
         Assert.True(insets == new UniWebViewEdgeInsets(10, 20, 30, 40));
         Assert.True(insets != new UniWebViewEdgeInsets(40, 30, 20, 10));
         Assert.False(insets == null);
+        UniWebViewEdgeInsets unset = null;
+        Assert.False(unset == insets);
+        Assert.True(unset != insets);
         Assert.Equal(insets.GetHashCode(), new UniWebViewEdgeInsets(40, 30, 20, 10).GetHashCode());
     }
 

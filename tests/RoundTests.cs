@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -171,6 +172,33 @@ public class RoundTests
         Assert.InRange(Play.Get<Image>(dish + "/cd/ring").fillAmount, 0.3f, 0.5f);
         Play.Frames(3.2f);
         Assert.Null(GameObject.Find(dish + "/cd"));
+    }
+
+    [Fact]
+    public void DishFollowsThePointerAndGoesBackToItsPlace()
+    {
+        string save = Save();
+        Play.Sql(save, "update Shop set Buy = $0 where Name = $1", 1, "suanmeitang");
+        Play.Start(save);
+        Play.ToLevelSelect();
+        Play.Click("Canvas/Main/levels/1");
+        Play.Frames(0.5f);
+        string dish = "Canvas/BBQ/game/dishes/dish1";
+        // No customer yet: the dish comes back from anywhere.
+        Engine.Drag(dish, "Canvas/BBQ/game/grill");
+        Assert.Equal(Vector3.zero, Play.Find(dish).transform.localPosition);
+
+        RectTransform rect = (RectTransform)Play.Find(dish).transform;
+        DishDrag drag = rect.GetComponent<DishDrag>();
+        // The centre of the screen in the dish's own coordinates moves against the dish.
+        var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        Vector2 Centre() { RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, centre, null, out Vector2 p); return p; }
+        Vector2 home = Centre();
+        drag.OnBeginDrag(new PointerEventData { position = centre, pointerEnter = rect.gameObject });
+        drag.OnDrag(new PointerEventData { position = new Vector2(centre.x + 40, centre.y - 30), pointerEnter = rect.gameObject });
+        Assert.Equal(home - new Vector2(40, -30), Centre());
+        drag.OnEndDrag(new PointerEventData { position = new Vector2(centre.x + 40, centre.y - 30) });
+        Assert.Equal(home, Centre());
     }
 
     [Fact]
