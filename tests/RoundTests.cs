@@ -186,18 +186,19 @@ public class RoundTests
         string dish = "Canvas/BBQ/game/dishes/dish1";
         // No customer yet: the dish comes back from anywhere.
         Engine.Drag(dish, "Canvas/BBQ/game/grill");
-        Assert.Equal(Vector3.zero, Play.Find(dish).transform.localPosition);
-
         RectTransform rect = (RectTransform)Play.Find(dish).transform;
+        Assert.Equal(Vector3.zero, rect.localPosition);
+
         DishDrag drag = rect.GetComponent<DishDrag>();
         // The centre of the screen in the dish's own coordinates moves against the dish.
         var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        var moved = new Vector2(centre.x + 40, centre.y - 30);
         Vector2 Centre() { RectTransformUtility.ScreenPointToLocalPointInRectangle(rect, centre, null, out Vector2 p); return p; }
         Vector2 home = Centre();
         drag.OnBeginDrag(new PointerEventData { position = centre, pointerEnter = rect.gameObject });
-        drag.OnDrag(new PointerEventData { position = new Vector2(centre.x + 40, centre.y - 30), pointerEnter = rect.gameObject });
+        drag.OnDrag(new PointerEventData { position = moved, pointerEnter = rect.gameObject });
         Assert.Equal(home - new Vector2(40, -30), Centre());
-        drag.OnEndDrag(new PointerEventData { position = new Vector2(centre.x + 40, centre.y - 30) });
+        drag.OnEndDrag(new PointerEventData { position = moved });
         Assert.Equal(home, Centre());
     }
 
