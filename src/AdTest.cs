@@ -1,11 +1,9 @@
 using LitJson;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class AdTest : MonoBehaviour
 {
-    static UnityAction bb;
     private void Awake()
     {
         // The ad button is the first child.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class BBQ : UIBase
@@ -942,6 +941,4 @@ public class BBQ : UIBase
 		}
 		yield break;
 	}
-
-	private static UnityAction bf;
 }
