@@ -18,7 +18,7 @@ public class BBQ : UIBase
 		new Vector3(0f, 53f, 0f),
 		new Vector3(313f, 53f, 0f)
 	};
-	private bool[] v = new bool[3];
+	private bool[] m_SlotTaken = new bool[3];
 	private bool[] m_Grade = new bool[3];
 	private string m_OldGrade;
 
@@ -177,20 +177,19 @@ public class BBQ : UIBase
 	private void CreateCustomer()
 	{
 		// CreateCustomer runs every 6 seconds but only adds a customer while fewer than three are
-		// present, matching the three slots in v and pos.
+		// present, matching the three slots in m_SlotTaken and pos.
 		if (this.m_Start && TemDic.instance.customers.Count < 3)
 		{
 			Customer customer = new Customer();
 			this.m_CustomerNum = UnityEngine.Random.Range(0, 5);
-			// v marks which of the three counter slots is taken; the first free slot index becomes
-			// the suffix of the name, for example "xxx_1", and that suffix later picks pos and the
-			// life bar position.
-			for (int i = 0; i < this.v.Length; i++)
+			// m_SlotTaken marks which of the three counter slots is taken; the first free slot index
+			// becomes the suffix of the name, for example "xxx_1", and that suffix later picks pos and
+			// the life bar position.
+			for (int i = 0; i < this.m_SlotTaken.Length; i++)
 			{
-				int num = i;
-				if (!this.v[i])
+				if (!this.m_SlotTaken[i])
 				{
-					customer.Name = TemDic.instance.gukes[this.m_CustomerNum][0].ToString() + "_" + num;
+					customer.Name = TemDic.instance.gukes[this.m_CustomerNum][0].ToString() + "_" + i;
 					break;
 				}
 			}
@@ -198,17 +197,17 @@ public class BBQ : UIBase
 			customer.State = 0;
 			customer.Life = 5;
 			customer.Finish = false;
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.m_CuPre);
-			gameObject.GetComponent<Image>().sprite = Resources.Load<Sprite>("guke/" + customer.Name.Split(new char[]
+			GameObject customerGB = UnityEngine.Object.Instantiate<GameObject>(this.m_CuPre);
+			customerGB.GetComponent<Image>().sprite = Resources.Load<Sprite>("guke/" + customer.Name.Split(new char[]
 			{
 				'_'
 			})[0] + "_0");
-			gameObject.transform.SetParent(base.transform.GetChild(1).GetChild(5));
-			gameObject.transform.SetSiblingIndex(0);
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.GetComponent<Image>().SetNativeSize();
-			gameObject.transform.localPosition = new Vector3(-650f, 48f, 0f);
-			customer.gb = gameObject;
+			customerGB.transform.SetParent(base.transform.GetChild(1).GetChild(5));
+			customerGB.transform.SetSiblingIndex(0);
+			customerGB.transform.localScale = Vector3.one;
+			customerGB.GetComponent<Image>().SetNativeSize();
+			customerGB.transform.localPosition = new Vector3(-650f, 48f, 0f);
+			customer.gb = customerGB;
 			customer.gb.name = customer.Name;
 
 			AudioManager.Instance.SoundPlay("出顾客");
@@ -232,13 +231,13 @@ public class BBQ : UIBase
 		})[1];
 		cus.LifeGB = life;
 		cus.LifeGB.SetActive(false);
-		int num = int.Parse(cus.Name.Split(new char[]
+		int slot = int.Parse(cus.Name.Split(new char[]
 		{
 			'_'
 		})[1]);
-		// The slot is claimed only here, after the coroutine starts, so v and the customers list
-		// stay in step because both change in the same frame.
-		this.v[num] = true;
+		// The slot is claimed only here, after the coroutine starts, so m_SlotTaken and the
+		// customers list stay in step because both change in the same frame.
+		this.m_SlotTaken[slot] = true;
 		cus.isCome = false;
 		TemDic.instance.customers.Add(cus);
 		// Random.Range with ints excludes the upper bound, so fnum is 1 or 2: one dish or two
@@ -265,7 +264,7 @@ public class BBQ : UIBase
 		// The customer waits 5 seconds off screen before walking in; the walk then takes 1.5 s
 		// plus the slot index, so slot 2 takes 3.5 s.
 		yield return new WaitForSeconds(5f);
-		Tweener t = cus.gb.transform.DOLocalMoveX(this.pos[num].x, 1.5f + (float)num, false);
+		Tweener t = cus.gb.transform.DOLocalMoveX(this.pos[slot].x, 1.5f + (float)slot, false);
 		t.OnComplete(delegate()
 		{
 			t.Kill(false);
@@ -359,9 +358,9 @@ public class BBQ : UIBase
 
 	private void ChangeFood(NotData notData)
 	{
-		int num = (int)notData.GetIndexParam(0);
+		int fnum = (int)notData.GetIndexParam(0);
 		Customer customer = (Customer)notData.GetIndexParam(1);
-		if (num == 1)
+		if (fnum == 1)
 		{
 			customer.gb.transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = Resources.Load<Sprite>("Pictures/对号");
 		}
@@ -378,14 +377,14 @@ public class BBQ : UIBase
 	/// </summary>
 	private void ChangeStates(Ingredients food, int fz)
 	{
-		int num;
+		int status;
 		if (fz == 0)
 		{
-			num = food.Status_0;
+			status = food.Status_0;
 		}
 		else
 		{
-			num = food.Status_1;
+			status = food.Status_1;
 		}
 		// The loop stops before the last child, so the last child of the food object is never
 		// hidden here.
@@ -393,11 +392,11 @@ public class BBQ : UIBase
 		{
 			food.Gb.transform.GetChild(i).gameObject.SetActive(false);
 		}
-		if (num == 1)
+		if (status == 1)
 		{
 			food.Gb.transform.GetChild(2).gameObject.SetActive(true);
 		}
-		else if (num == 2)
+		else if (status == 2)
 		{
 			food.Gb.transform.GetChild(1).gameObject.SetActive(true);
 			food.Gb.transform.GetChild(0).gameObject.SetActive(true);
@@ -413,7 +412,7 @@ public class BBQ : UIBase
 				food.Gb.transform.GetChild(4).DOLocalMoveY(60f, 0.5f, false).SetLoops(-1, LoopType.Yoyo);
 			}
 		}
-		else if (num == 3)
+		else if (status == 3)
 		{
 			food.Gb.transform.GetChild(3).gameObject.SetActive(true);
 		}
@@ -421,10 +420,10 @@ public class BBQ : UIBase
 
 	private void CloseAni(NotData notData)
 	{
-		GameObject gameObject = (GameObject)notData.GetIndexParam(0);
-		for (int i = 0; i < gameObject.transform.childCount - 1; i++)
+		GameObject foodGB = (GameObject)notData.GetIndexParam(0);
+		for (int i = 0; i < foodGB.transform.childCount - 1; i++)
 		{
-			gameObject.transform.GetChild(i).gameObject.SetActive(false);
+			foodGB.transform.GetChild(i).gameObject.SetActive(false);
 		}
 	}
 
@@ -433,20 +432,20 @@ public class BBQ : UIBase
 		if (notData.GetIndexParam(0) != null)
 		{
 			Ingredients ingredients = (Ingredients)notData.GetIndexParam(0);
-			int num;
+			int status;
 			if (ingredients.FZ == 0)
 			{
-				num = ingredients.Status_0;
+				status = ingredients.Status_0;
 			}
 			else
 			{
-				num = ingredients.Status_1;
+				status = ingredients.Status_1;
 			}
-			if (num == 1)
+			if (status == 1)
 			{
 				ingredients.Gb.transform.GetChild(2).gameObject.SetActive(true);
 			}
-			else if (num == 2)
+			else if (status == 2)
 			{
 				ingredients.Gb.transform.GetChild(1).gameObject.SetActive(true);
 				ingredients.Gb.transform.GetChild(0).gameObject.SetActive(true);
@@ -460,7 +459,7 @@ public class BBQ : UIBase
 					ingredients.Gb.transform.GetChild(4).DOLocalMoveY(60f, 0.5f, false).SetLoops(-1, LoopType.Yoyo);
 				}
 			}
-			else if (num == 3)
+			else if (status == 3)
 			{
 				ingredients.Gb.transform.GetChild(3).gameObject.SetActive(true);
 			}
@@ -469,15 +468,15 @@ public class BBQ : UIBase
 
 	private void CreateFood(NotData notData)
 	{
-		GameObject gameObject = (GameObject)notData.GetIndexParam(0);
-		gameObject.name = gameObject.name.Split(new char[]
+		GameObject foodGB = (GameObject)notData.GetIndexParam(0);
+		foodGB.name = foodGB.name.Split(new char[]
 		{
 			'_'
 		})[0] + "_" + TemDic.instance.foodIndex;
-		Ingredients ingredients = new Ingredients(gameObject.name.Split(new char[]
+		Ingredients ingredients = new Ingredients(foodGB.name.Split(new char[]
 		{
 			'_'
-		})[0], gameObject, 0, 0, 0, DateTime.Now, DateTime.Now, 0f, 0f, Convert.ToInt32(TemDic.instance.foods[gameObject.name.Split(new char[]
+		})[0], foodGB, 0, 0, 0, DateTime.Now, DateTime.Now, 0f, 0f, Convert.ToInt32(TemDic.instance.foods[foodGB.name.Split(new char[]
 		{
 			'_'
 		})[0]][3]), true);
@@ -547,12 +546,12 @@ public class BBQ : UIBase
 			if (PlayerPrefs.GetString("初始化") == "1")
 			{
 				NotificationCenter.instance.PostNotification("Pause", null);
-				Vector3 pos = base.transform.GetChild(1).GetChild(2).GetChild(3).localPosition;
+				Vector3 startPos = base.transform.GetChild(1).GetChild(2).GetChild(3).localPosition;
 				base.transform.GetChild(1).GetChild(2).GetChild(3).GetChild(1).gameObject.SetActive(true);
 				base.transform.GetChild(1).GetChild(2).GetChild(3).GetChild(0).GetComponent<Image>().color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, byte.MaxValue);
 				base.transform.GetChild(1).GetChild(2).GetChild(3).DOLocalMove(new Vector3(-280f, 31f, 0f), 2f, false).SetLoops(2, LoopType.Restart).SetUpdate(true).OnComplete(delegate()
 				{
-					base.transform.GetChild(1).GetChild(2).GetChild(3).DOLocalMove(pos, 0f, false);
+					base.transform.GetChild(1).GetChild(2).GetChild(3).DOLocalMove(startPos, 0f, false);
 					base.transform.GetChild(1).GetChild(2).GetChild(3).GetChild(1).gameObject.SetActive(false);
 					base.transform.GetChild(1).GetChild(2).GetChild(3).GetChild(0).GetComponent<Image>().color = new Color32(byte.MaxValue, byte.MaxValue, byte.MaxValue, 0);
 					PlayerPrefs.SetString("初始化", "2");
@@ -582,32 +581,32 @@ public class BBQ : UIBase
 			{
 				if (TemDic.instance.ingredients[i] != null && TemDic.instance.ingredients[i].IsAcess)
 				{
-					int num;
-					float num2;
+					int status;
+					float cookedTime;
 					if (TemDic.instance.ingredients[i].FZ == 0)
 					{
-						num = TemDic.instance.ingredients[i].Status_0;
+						status = TemDic.instance.ingredients[i].Status_0;
 						this.timeSpan = DateTime.Now - TemDic.instance.ingredients[i].Date_0;
-						num2 = (float)this.timeSpan.TotalSeconds + TemDic.instance.ingredients[i].RemainTime_0;
+						cookedTime = (float)this.timeSpan.TotalSeconds + TemDic.instance.ingredients[i].RemainTime_0;
 					}
 					else
 					{
-						num = TemDic.instance.ingredients[i].Status_1;
+						status = TemDic.instance.ingredients[i].Status_1;
 						this.timeSpan = DateTime.Now - TemDic.instance.ingredients[i].Date_1;
-						num2 = (float)this.timeSpan.TotalSeconds + TemDic.instance.ingredients[i].RemainTime_1;
+						cookedTime = (float)this.timeSpan.TotalSeconds + TemDic.instance.ingredients[i].RemainTime_1;
 					}
 					// Status 0 and 1 advance once the side's cook time passes; a done side (2)
 					// burns after 10 more seconds.
-					if (num < 2)
+					if (status < 2)
 					{
-						if (num2 > TemDic.instance.ingredients[i].CookTime)
+						if (cookedTime > TemDic.instance.ingredients[i].CookTime)
 						{
-							this.ChangeFood(i, num);
+							this.ChangeFood(i, status);
 						}
 					}
-					else if (num > 1 && num < 3 && num2 > 10f)
+					else if (status > 1 && status < 3 && cookedTime > 10f)
 					{
-						this.ChangeFood(i, num);
+						this.ChangeFood(i, status);
 
                         AudioManager.Instance.SoundPlay("食物糊了");
 
@@ -675,15 +674,15 @@ public class BBQ : UIBase
 					Vector3 target = new Vector3(0f, 0f, 0f);
 					// The guide animation points at the first occupied slot, checked in slot
 					// order.
-					if (this.v[0])
+					if (this.m_SlotTaken[0])
 					{
 						target = this.pos[0];
 					}
-					else if (this.v[1])
+					else if (this.m_SlotTaken[1])
 					{
 						target = this.pos[1];
 					}
-					else if (this.v[2])
+					else if (this.m_SlotTaken[2])
 					{
 						target = this.pos[2];
 					}
@@ -891,7 +890,7 @@ public class BBQ : UIBase
 		// The customer is taken out of the list and its slot freed at once, before the walk ends,
 		// so a new customer can claim the slot on the next spawn.
 		TemDic.instance.customers.Remove(customer);
-		this.v[int.Parse(customer.Name.Split(new char[]
+		this.m_SlotTaken[int.Parse(customer.Name.Split(new char[]
 		{
 			'_'
 		})[1])] = false;
@@ -904,9 +903,9 @@ public class BBQ : UIBase
 
 	private void DropFood(NotData notData)
 	{
-		int num = (int)notData.GetIndexParam(0);
+		int price = (int)notData.GetIndexParam(0);
 		// Dropped food costs its drop price, so m_Gold can go below zero.
-		this.m_Gold -= num;
+		this.m_Gold -= price;
 		NotificationCenter.instance.PostNotification("UpGold", new NotData(new object[]
 		{
 			this.m_Gold

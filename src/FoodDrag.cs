@@ -23,7 +23,7 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     private Transform trash;                            //垃圾桶
     private int testgold;                             //代测试金币
    
-    private List<Tweener> dd;
+    private List<Tweener> noticeAnis;
     private void Awake()
     {
         // Dragged dishes are moved under UpCanvas so they draw above other panels; the trash can
@@ -37,7 +37,7 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         }
         parentRectTransform = targetObject.parent as RectTransform;
         targetRectTransform = targetObject;
-        dd = new List<Tweener>();
+        noticeAnis = new List<Tweener>();
     }
 
     public void OnBeginDrag(PointerEventData eventData)
@@ -77,10 +77,10 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                         SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).gameObject.SetActive(true);
                         SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).localPosition = new Vector3(0, 88, 0);
 
-                        // Bounces child 3 between y 88 and 120 forever; the tween is kept in dd so
-                        // CloseNotice can kill it.
+                        // Bounces child 3 between y 88 and 120 forever; the tween is kept in
+                        // noticeAnis so CloseNotice can kill it.
                         var d = SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).DOLocalMoveY(120, 0.4f).SetLoops(-1, LoopType.Yoyo);
-                        dd.Add(d);
+                        noticeAnis.Add(d);
                     }
                 }
                 else if (temIn.Name.Split('_')[0] == SimpleSingleton<TemDic>.instance.customers[i].food.Split('_')[0])
@@ -89,7 +89,7 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).localPosition = new Vector3(0, 88, 0);
 
                     var d = SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).DOLocalMoveY(120, 0.4f).SetLoops(-1, LoopType.Yoyo);
-                    dd.Add(d);
+                    noticeAnis.Add(d);
                 }
             }
         }
@@ -246,11 +246,11 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         {
             SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).gameObject.SetActive(false);
         }
-        for (int i = 0; i < dd.Count; i++)
+        for (int i = 0; i < noticeAnis.Count; i++)
         {
-            dd[i].Kill();
+            noticeAnis[i].Kill();
         }
-        dd.Clear();
+        noticeAnis.Clear();
     }
     private void FoodBack()
     {
