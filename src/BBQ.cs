@@ -36,8 +36,6 @@ public class BBQ : UIBase
 
 	private List<string> m_TemFoods;
 
-	private TimeSpan timeSpan;
-
 	public override void OnAwake()
 	{
 		this.m_Task = base.transform.GetChild(2).gameObject;
@@ -125,24 +123,20 @@ public class BBQ : UIBase
 	private void UnlockFood()
 	{
 		this.m_TemFoods = new List<string>();
-		using (Dictionary<string, List<object>>.Enumerator enumerator = TemDic.instance.foods.GetEnumerator())
+		foreach (KeyValuePair<string, List<object>> keyValuePair in TemDic.instance.foods)
 		{
-			while (enumerator.MoveNext())
+			if (Convert.ToInt32(keyValuePair.Value[4]) <= Convert.ToInt32(TemDic.instance.guan))
 			{
-				KeyValuePair<string, List<object>> keyValuePair = enumerator.Current;
-				if (Convert.ToInt32(keyValuePair.Value[4]) <= Convert.ToInt32(TemDic.instance.guan))
+				this.m_TemFoods.Add(keyValuePair.Key);
+				if (this.m_RightFood.Find(keyValuePair.Key + "_0") != null)
 				{
-					this.m_TemFoods.Add(keyValuePair.Key);
-					if (this.m_RightFood.Find(keyValuePair.Key + "_0") != null)
-					{
-						this.m_RightFood.Find(keyValuePair.Key + "_0").gameObject.SetActive(true);
-						this.m_RightPic.Find(keyValuePair.Key).gameObject.SetActive(true);
-					}
-					if (this.m_LeftFood.Find(keyValuePair.Key + "_0") != null)
-					{
-						this.m_LeftPic.Find(keyValuePair.Key).gameObject.SetActive(true);
-						this.m_LeftFood.Find(keyValuePair.Key + "_0").gameObject.SetActive(true);
-					}
+					this.m_RightFood.Find(keyValuePair.Key + "_0").gameObject.SetActive(true);
+					this.m_RightPic.Find(keyValuePair.Key).gameObject.SetActive(true);
+				}
+				if (this.m_LeftFood.Find(keyValuePair.Key + "_0") != null)
+				{
+					this.m_LeftPic.Find(keyValuePair.Key).gameObject.SetActive(true);
+					this.m_LeftFood.Find(keyValuePair.Key + "_0").gameObject.SetActive(true);
 				}
 			}
 		}
@@ -264,7 +258,7 @@ public class BBQ : UIBase
 		// The customer waits 5 seconds off screen before walking in; the walk then takes 1.5 s
 		// plus the slot index, so slot 2 takes 3.5 s.
 		yield return new WaitForSeconds(5f);
-		Tweener t = cus.gb.transform.DOLocalMoveX(this.pos[slot].x, 1.5f + (float)slot, false);
+		Tweener t = cus.gb.transform.DOLocalMoveX(this.pos[slot].x, 1.5f + slot, false);
 		t.OnComplete(delegate()
 		{
 			t.Kill(false);
@@ -495,8 +489,7 @@ public class BBQ : UIBase
 			{
 				// Time on each side accumulates: the seconds since that side went down are added
 				// to its stored total before the food flips, so partial cooking is kept.
-				TimeSpan timeSpan = DateTime.Now - ingredients.Date_0;
-				ingredients.RemainTime_0 = (float)timeSpan.TotalSeconds + ingredients.RemainTime_0;
+				ingredients.RemainTime_0 = (float)(DateTime.Now - ingredients.Date_0).TotalSeconds + ingredients.RemainTime_0;
 				ingredients.FZ = 1;
 				ingredients.Date_1 = DateTime.Now;
 				ingredients.Gb.transform.GetChild(5).GetComponent<Image>().sprite = Resources.Load<Sprite>("food/" + ingredients.Name + "_" + ingredients.Status_1);
@@ -507,8 +500,7 @@ public class BBQ : UIBase
 			}
 			else
 			{
-				TimeSpan timeSpan2 = DateTime.Now - ingredients.Date_1;
-				ingredients.RemainTime_1 = (float)timeSpan2.TotalSeconds + ingredients.RemainTime_1;
+				ingredients.RemainTime_1 = (float)(DateTime.Now - ingredients.Date_1).TotalSeconds + ingredients.RemainTime_1;
 				ingredients.FZ = 0;
 				ingredients.Date_0 = DateTime.Now;
 				ingredients.Gb.transform.GetChild(5).GetComponent<Image>().sprite = Resources.Load<Sprite>("food/" + ingredients.Name + "_" + ingredients.Status_0);
@@ -526,13 +518,11 @@ public class BBQ : UIBase
 		Ingredients ingredients = (Ingredients)notData.GetIndexParam(0);
 		if (ingredients.FZ == 0)
 		{
-			TimeSpan timeSpan = DateTime.Now - ingredients.Date_0;
-			ingredients.RemainTime_0 = (float)timeSpan.TotalSeconds + ingredients.RemainTime_0;
+			ingredients.RemainTime_0 = (float)(DateTime.Now - ingredients.Date_0).TotalSeconds + ingredients.RemainTime_0;
 		}
 		else
 		{
-			TimeSpan timeSpan2 = DateTime.Now - ingredients.Date_1;
-			ingredients.RemainTime_1 = (float)timeSpan2.TotalSeconds + ingredients.RemainTime_1;
+			ingredients.RemainTime_1 = (float)(DateTime.Now - ingredients.Date_1).TotalSeconds + ingredients.RemainTime_1;
 		}
 	}
 
@@ -586,14 +576,12 @@ public class BBQ : UIBase
 					if (TemDic.instance.ingredients[i].FZ == 0)
 					{
 						status = TemDic.instance.ingredients[i].Status_0;
-						this.timeSpan = DateTime.Now - TemDic.instance.ingredients[i].Date_0;
-						cookedTime = (float)this.timeSpan.TotalSeconds + TemDic.instance.ingredients[i].RemainTime_0;
+						cookedTime = (float)(DateTime.Now - TemDic.instance.ingredients[i].Date_0).TotalSeconds + TemDic.instance.ingredients[i].RemainTime_0;
 					}
 					else
 					{
 						status = TemDic.instance.ingredients[i].Status_1;
-						this.timeSpan = DateTime.Now - TemDic.instance.ingredients[i].Date_1;
-						cookedTime = (float)this.timeSpan.TotalSeconds + TemDic.instance.ingredients[i].RemainTime_1;
+						cookedTime = (float)(DateTime.Now - TemDic.instance.ingredients[i].Date_1).TotalSeconds + TemDic.instance.ingredients[i].RemainTime_1;
 					}
 					// Status 0 and 1 advance once the side's cook time passes; a done side (2)
 					// burns after 10 more seconds.
@@ -883,7 +871,7 @@ public class BBQ : UIBase
 		}
 		// The exit walk gets shorter for higher slots: slot 0 takes 2 s, slot 2 takes 1 s, since
 		// all leave toward x = 639 from different starting points.
-		Tweener tweener = customer.gb.transform.DOLocalMoveX(639f, 2f - (float)int.Parse(customer.Name.Split(new char[]
+		Tweener tweener = customer.gb.transform.DOLocalMoveX(639f, 2f - int.Parse(customer.Name.Split(new char[]
 		{
 			'_'
 		})[1]) * 0.5f, false);

@@ -51,7 +51,7 @@ public class DishDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
             // The pointer is read in UpCanvas, where the dish now is, against its start in the
             // original parent, so the offset also carries the start position into UpCanvas and the
             // dish keeps its grab offset.
-            Vector3 offset = (Vector3)(Local_Drag_Position - Local_Pointer_Position);
+            Vector3 offset = Local_Drag_Position - Local_Pointer_Position;
             targetObject.localPosition = Panel_Local_Position + offset;
         }
     }

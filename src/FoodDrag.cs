@@ -79,8 +79,7 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 
                         // Bounces child 3 between y 88 and 120 forever; the tween is kept in
                         // noticeAnis so CloseNotice can kill it.
-                        var d = SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).DOLocalMoveY(120, 0.4f).SetLoops(-1, LoopType.Yoyo);
-                        noticeAnis.Add(d);
+                        noticeAnis.Add(SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).DOLocalMoveY(120, 0.4f).SetLoops(-1, LoopType.Yoyo));
                     }
                 }
                 else if (temIn.Name.Split('_')[0] == SimpleSingleton<TemDic>.instance.customers[i].food.Split('_')[0])
@@ -88,8 +87,7 @@ public class FoodDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
                     SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).gameObject.SetActive(true);
                     SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).localPosition = new Vector3(0, 88, 0);
 
-                    var d = SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).DOLocalMoveY(120, 0.4f).SetLoops(-1, LoopType.Yoyo);
-                    noticeAnis.Add(d);
+                    noticeAnis.Add(SimpleSingleton<TemDic>.instance.customers[i].gb.transform.GetChild(3).DOLocalMoveY(120, 0.4f).SetLoops(-1, LoopType.Yoyo));
                 }
             }
         }
